@@ -172,7 +172,7 @@ namespace Sudoku
             // If we continue on from here then we have a valid guess. 
             // The guess goes directly to the Guess Stack for use in
             // later calculations
-            SolutionPair g;
+            SolutionPair g = new SolutionPair();
             g.Tag = tb.Tag.ToString();
             g.N = n;
             // The guess is pushed before the state changes, because ReadyToGo peeks at it.

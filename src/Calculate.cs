@@ -421,7 +421,7 @@ namespace Sudoku
             {
                 c.ForceSolve(n);   // even if in list twice, cannot set same c to two solutions
                 string cTag = c.Tag.ToString();
-                SolutionPair soln;
+                SolutionPair soln = new SolutionPair();
                 soln.Tag = cTag;
                 soln.N = n;
                 Collections.SolutionOrder.Push(soln);
@@ -489,7 +489,7 @@ namespace Sudoku
 
         private int storeAwaitingSolution(string cTag, int n)
         {
-            SolutionPair soln;
+            SolutionPair soln = new SolutionPair();
             soln.N = n;
             soln.Tag = cTag;
             // Duplicate pairs are ignored so SingleCharInCell and SingleCharInShape can both find
@@ -599,7 +599,7 @@ namespace Sudoku
                             // elimination, so only overlaps of two or more cells are stored.
                             if ( overlappingCells.Count > 1)
                             {
-                                ShapeOverlap so;
+                                ShapeOverlap so = new ShapeOverlap();
                                 so.Shape1 = shape1;
                                 so.Shape2 = shape2;
                                 so.CellTags = overlappingCells.ToArray();
@@ -626,7 +626,7 @@ namespace Sudoku
                 }
                 if (overlappingCells.Count > 1)
                 {
-                    ShapeOverlap s;
+                    ShapeOverlap s = new ShapeOverlap();
                     s.Shape1 = so.Shape1;
                     s.Shape2 = so.Shape2;
                     s.CellTags = overlappingCells.ToArray();
@@ -943,7 +943,7 @@ namespace Sudoku
             Cell c = (Cell)Collections.Cells[tagHigh];
             string tagLow = Shared.CreateCellTag(higherRow, higherColumn);
             Cell d = (Cell)Collections.Cells[tagLow];
-            CellPair pair;
+            CellPair pair = new CellPair();
             pair.CSmaller = c;
             pair.CLarger = d;
             Collections.Inequalities.Add(pair);

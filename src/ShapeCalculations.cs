@@ -9,8 +9,6 @@ using System.Windows.Media;    // used for Intersect method
 
 namespace Sudoku
 {
-    public enum StyleOfLine { Solid, Dot, Dash, DashDot, DashDotDot };
-
     /// <summary>
     /// Builds derived shapes for killer problems. Super shapes are unions of non-overlapping
     /// supers. Created shapes are the inner and outer remainders of a super once its killer cages
