@@ -132,9 +132,8 @@ namespace Sudoku
                     foreach (var parent in shapes)
                     {
                         var shape = parent;
-                        // Indexed by Shape.Num, so every Num must be below
-                        // Collections.Shapes.Count.
-                        var found = new bool[Collections.Shapes.Count];
+                        // Indexed by Shape.Num; numbers are never reused, so it needs MaxShapeNo + 1 slots.
+                        var found = new bool[Shape.MaxShapeNo + 1];
                         Shared.FindOverlap(shape, found);   // found is true for any shape that overlaps this one
 
                         // check first cell. If there is a cell in the neighbouring location (row or column +3), then we should

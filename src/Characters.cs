@@ -13,8 +13,7 @@ namespace Sudoku
  public struct Characters
  {
   /// <summary>
-  /// Working copy used by StandardCharacterSet; it is the same array as Chars, so sorting it also
-  /// reorders Chars.
+  /// Working copy used by StandardCharacterSet; a copy of Chars, so sorting it leaves Chars in order.
   /// </summary>
   private static string[] chars;
   private static string[] charSet;
@@ -55,14 +54,14 @@ namespace Sudoku
   {
    get
    {
-    chars = Chars;
+    chars = (string[])Chars.Clone();
     if (ProblemType.IsKiller)
     {
      for (int i = 0; i < NumChars; i++)
       if (Values[i] != i + 1) return false;
     }
 
-    // Sorting is in place and ordinal by string, which is why the 16-character case compares
+    // Sorting is of the copy and ordinal by string, which is why the 16-character case compares
     // against 0..9 then a..f.
     Array.Sort(chars);
     switch (NumChars)

@@ -14,10 +14,10 @@ namespace Sudoku
   /// </summary>
   private DisplayMode saveShowHints;
   /// <summary>
-  /// Stays false after an invalid or already eliminated character until a later entry succeeds;
-  /// Accept refuses to close while it is false.
+  /// True until an invalid or already eliminated character is entered, and again once a later entry
+  /// succeeds; Accept refuses to close while it is false.
   /// </summary>
-  private bool charOK;
+  private bool charOK = true;
   private Calculate calc;
 
   /// <summary>

@@ -112,6 +112,9 @@ namespace Sudoku
             }
             DisplayParms.SumBoxHeightPC = 35.0;
             DisplayParms.SumBoxWidthPC = 50.0;
+            // Colours for showing shapes, taken in turn
+            Colours.Shapes = new Brush[] { Brushes.LightBlue, Brushes.LightGreen, Brushes.Khaki, Brushes.LightPink,
+                                           Brushes.Plum, Brushes.LightSalmon, Brushes.Aquamarine, Brushes.Wheat };
 
             
         }
@@ -124,6 +127,7 @@ namespace Sudoku
         {
             // Nine characters, matching the 9 rows and 9 columns set below.
             Characters.Chars = new string[9] { "1", "2", "3", "4", "5", "6", "7", "8", "9" };
+            Characters.Values = new int[9] { 1, 2, 3, 4, 5, 6, 7, 8, 9 };
             ProblemType.NumRows     = 9;
             ProblemType.NumCols     = 9;
             ProblemType.MaxSuperShape = 2;

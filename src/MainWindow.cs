@@ -52,9 +52,9 @@ namespace Sudoku
                 TimingRoutines TR =new TimingRoutines();
                 TR.SaveDiagnostics();
             }
-            // Always ends the whole process with exit code 1, even after a successful save, so
-            // callers must finish any other cleanup before calling this.
-            Environment.Exit(1);
+            // Ends the whole process with exit code 0, so callers must finish any other cleanup
+            // before calling this.
+            Environment.Exit(0);
         }
     }
 }

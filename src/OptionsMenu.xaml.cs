@@ -43,8 +43,8 @@ namespace Sudoku
             Top = CA.displaySoln.Top;
             // Aligned with the top of the solution window and placed against its right edge.
             Left = CA.displaySoln.Left + CA.displaySoln.ActualWidth;
-            // Ten buttons at 25 each gives a height of 250.
-            Height = 10 * defaultButtonHeight ;
+            // Twelve buttons at 25 each gives a height of 300.
+            Height = 12 * defaultButtonHeight ;
         }
         #endregion Initialisation
 
