@@ -340,8 +340,14 @@ namespace Sudoku
         {
             try
             {
+                // Drawn through a brush, so the control's place in its window does not shift the image.
+                DrawingVisual visual = new DrawingVisual();
+                using (DrawingContext dc = visual.RenderOpen())
+                {
+                    dc.DrawRectangle(new VisualBrush(control), null, new Rect(0, 0, control.ActualWidth, control.ActualHeight));
+                }
                 RenderTargetBitmap bitmap = new RenderTargetBitmap((int)control.ActualWidth, (int)control.ActualHeight, 96, 96, PixelFormats.Pbgra32);
-                bitmap.Render(control);
+                bitmap.Render(visual);
                 PngBitmapEncoder encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(bitmap));
                 using (FileStream fs = File.Create(fileName))
