@@ -171,9 +171,11 @@ namespace Sudoku
             SolutionPair[] tmpSolnOrder = new SolutionPair[Collections.SolutionOrder.Count];
             Collections.SolutionOrder.CopyTo(tmpSolnOrder, 0);
             // A stack copies out newest first, so reversing replays solutions in the order they
-            // were first made, initial characters before guesses.
+            // were first made. The initial characters are entered first, for killer problems too
+            // (whose initial characters are not in SolutionOrder), and the replay skips their cells.
             Array.Reverse(tmpSolnOrder);
             Collections.SolutionOrder.Clear();
+            EnterInitialChars(false);
             foreach (SolutionPair pair in tmpSolnOrder)
             {
                 RecordSolution((Cell)Collections.Cells[pair.Tag], pair.N);
@@ -265,6 +267,7 @@ namespace Sudoku
             {
                 ClearSolutionDetailsForCells();
                 Collections.SolutionOrder.Clear();
+                ProblemType.RunOutOfPossibilities = false;
             }
             // Recording each initial character removes it from every cell sharing a shape with it.
             ProblemType.AlgCount[0] = Collections.InitialChars.Count;

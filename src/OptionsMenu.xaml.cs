@@ -16,14 +16,15 @@ namespace Sudoku
 
         #region Constructors
         /// <summary>
-        /// Opens beside the solution window. Save Solution is enabled only when the problem already
-        /// has a file name; otherwise only Save As can be used.
+        /// Opens beside the solution window. Save Solution and Save Image are enabled only when the
+        /// problem already has a file name; otherwise only Save As can be used.
         /// </summary>
         public OptionsMenu()
         {
             InitializeComponent();
             initialiseWindowPosition();
             SaveSolution.IsEnabled = ProblemType.FileName != null;
+            SaveImage.IsEnabled = ProblemType.FileName != null;
             //Allow one click to get full Solver detail back, because it's hidden by default.
             if (DisplayParms.ShowHints == DisplayMode.Full || DisplayParms.ShowHints == DisplayMode.Working)
             {

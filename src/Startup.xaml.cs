@@ -68,7 +68,7 @@ namespace Sudoku
 
         /// <summary>
         /// Each chosen file is read into a fresh problem, solved without showing the solution, and
-        /// saved with its grade; only the first save asks where.
+        /// saved with its grade; only the first save asks where. Solutions are shown again afterwards.
         /// </summary>
         private void SolveSeries_Click(object sender, RoutedEventArgs e)
         {
@@ -82,6 +82,7 @@ namespace Sudoku
                 new Calculate().Solve(SolveMode.Full);
                 iO.SaveWithDetails("", Path.GetFileNameWithoutExtension(files[i]), "", "", "", i);
             }
+            ProblemType.ShowSoln = ShowSolution.Show;
         }
 
         private void Exit_Click(object sender, RoutedEventArgs e)
