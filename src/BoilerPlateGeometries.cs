@@ -109,7 +109,7 @@ namespace Sudoku
                 string label = testType[iTest];
 
                 // Do rows, cols and boxes separately
-                bool cont = false;
+                bool cont;
 
                 // gap gives the relative direction to the tested cell.
                 // if row, test cell will be in col + 1, if col test cell will be in row + 1
@@ -118,6 +118,7 @@ namespace Sudoku
                 int yOffset = gap[iTest, 1];
                 while (true)
                 {
+                    cont = false;
                     // For boxes the offsets are swapped at the top of every pass. The first pass
                     // steps 3 columns across, the next 3 rows down, and so on alternately.
                     if (testType[iTest] == "Box") {int t = xOffset; xOffset = yOffset; yOffset = t; }
@@ -172,10 +173,9 @@ namespace Sudoku
                                         if (shape.Size + tryShape.Size <= ProblemType.MaxSuperShapeCells)
                                         {
                                             var newShape = cS.CreateUnion(shape, tryShape);
-                                            // cont holds the result of the most recent union
-                                            // attempt. Another pass is made only while that
-                                            // attempt produced a shape.
-                                            cont = newShape != null; // we have found a new shape, so there may be others
+                                            // cont is set when any union in this pass produced
+                                            // a shape; another pass is made only then.
+                                            if (newShape != null) cont = true; // we have found a new shape, so there may be others
                                         }
                                     }
                                 }

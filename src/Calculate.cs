@@ -889,11 +889,11 @@ namespace Sudoku
             {
                 int minLarger;
                 int maxSmaller;
+                numElim = 0;
                 foreach (CellPair pair in Collections.Inequalities)
                 {
                     Cell CSmaller = pair.CSmaller;
                     Cell CLarger = pair.CLarger;
-                    numElim = 0;
                     minLarger = int.MaxValue;
                     maxSmaller = int.MinValue;
                     for (c = 0; c < Characters.NumChars; c++)
@@ -920,8 +920,8 @@ namespace Sudoku
                             CSmaller[c] = false;
                         }
                     }
-                    totalEliminations += numElim;
                 }
+                totalEliminations += numElim;
             }
             while (numElim > 0);
             return totalEliminations;

@@ -157,8 +157,8 @@ namespace Sudoku
         /// <summary>
         /// The first line is a timestamp header that ReadFileFromDisk skips without parsing. Each
         /// section is written as its enum name, its body, then EoFMark. The closing "End" line
-        /// parses as SaveType.End and stops the reader. The result is always false, whatever was
-        /// written.
+        /// parses as SaveType.End and stops the reader. The result is true once the file is written
+        /// and closed.
         /// </summary>
         private bool saveFile(StreamWriter sW, SaveType[] sectionsToSave)
         {
@@ -199,11 +199,12 @@ namespace Sudoku
             }
             sW.WriteLine("End");
             sW.Close();
+            success = true;
             return success;
         }
         /// <summary>
-        /// Returns an empty array if cancelled. The opened stream is used only to confirm access,
-        /// and the folder of the first selected file becomes ProblemType.Path.
+        /// Returns an empty array if cancelled. The opened stream is used only to confirm access and
+        /// is then closed, and the folder of the first selected file becomes ProblemType.Path.
         /// </summary>
         public String[] GetListOfFilesFromSingleFolder()
         {
@@ -227,7 +228,7 @@ namespace Sudoku
                         allFileNamesAndPaths = openDialog.FileNames;
                     }
                 }
-                finally { }
+                finally { if (linesFile != null) linesFile.Close(); }
             }
             return allFileNamesAndPaths;
         }
@@ -252,6 +253,7 @@ namespace Sudoku
             {
                 if ((linesFile = openDialog.OpenFile()) != null)
                 {
+                    linesFile.Close();
                     saveFilenameAndPath(openDialog.FileName.ToString());
                     success = ReadFileFromDisk(openDialog.FileName.ToString());
                 }
@@ -588,7 +590,7 @@ namespace Sudoku
                 // {1} is written from the stored value. The reader parses it as an int index into
                 // Characters.Chars, so any other value breaks loading.
                 sW.WriteLine("{0} , {1}", s, Collections.InitialChars[s]); 
-                            // {0} is a co-ordinate string; {1} is a Sudoku-Character (or a display character)
+                            // {0} is a co-ordinate string; {1} is the character's index in Characters.Chars
 
             }
             return success;

@@ -125,7 +125,9 @@ namespace Sudoku
     }
     else
     {
-     // remove any previous initialChar in this tag
+     // remove any previous initialChar in this tag, keeping it to restore if the new one is rejected
+     int oldIndex;
+     bool hadOld = Collections.InitialChars.TryGetValue(tag, out oldIndex);
      removeInitialCharAtTag(tag);
      // Any earlier character here is removed first, so the cell is checked against eliminations
      // that ignore its own old value.
@@ -137,6 +139,7 @@ namespace Sudoku
      {
       charOK = false;  // will be rectified when Accept is clicked
       MessageBox.Show("This Character is already eliminated from this Cell");
+      if (hadOld) { Collections.InitialChars.Add(tag, oldIndex); calc.RecordSolution(cell, oldIndex); }
      }
      else
      {

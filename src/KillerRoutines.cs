@@ -168,26 +168,26 @@ private int checkCellsOfCreatedShape(Shape s)
         // This is the most one cell can hold if every other unsolved cell takes the minimum. For
         // values 1 to 9, sum 10 and size 3, it is 10 - 2*1 = 8.
         int leastValue = sum - (size - 1) * minVal;
-        int firstAllowable = -1;
+        int lastAllowable = -1;
         for (int nC = 0; nC < Characters.NumChars; nC++)
         {
-            if (Characters.Values[nC] >= leastValue)
+            if (Characters.Values[nC] <= leastValue)
             {
-                firstAllowable = nC;  // an allowable case
+                lastAllowable = nC;  // an allowable case
             }
         }
         // This is the least one cell can hold if every other unsolved cell takes the maximum. With
         // the same numbers, it is 10 - 2*9 = -8.
         int greatestValue = sum - (size - 1) * maxVal;
-        int lastAllowable = Characters.NumChars;
+        int firstAllowable = Characters.NumChars;
         for (int nC = Characters.NumChars - 1; nC > -1; nC--)
         {
-            if (Characters.Values[nC] <= greatestValue)
+            if (Characters.Values[nC] >= greatestValue)
             {
-                lastAllowable = nC;
+                firstAllowable = nC;
             }
         }
-        if (firstAllowable == Characters.NumChars - 1 && lastAllowable == 0)
+        if (firstAllowable == 0 && lastAllowable == Characters.NumChars - 1)
         {
             return 0;  // no change can be made to any shape
         }
@@ -198,9 +198,9 @@ private int checkCellsOfCreatedShape(Shape s)
             Cell currCell = (Cell)Collections.Cells[t];
             if (currCell.Solved == false)
             {
-                for (int nC = lastAllowable; nC < firstAllowable+1; nC++)
+                for (int nC = 0; nC < Characters.NumChars; nC++)
                 {
-                    if (currCell[nC] == true)
+                    if ((nC < firstAllowable || nC > lastAllowable) && currCell[nC] == true)
                     {
                         currCell[nC] = false; // remove all implausible entries
                         numChanges++;

@@ -509,6 +509,7 @@ namespace Sudoku
         private void TextColour_Click(object sender, RoutedEventArgs e)
         {
             Brush b = colourDialogue();
+            if (b == null) return;
 
             // CellFormat is read, changed and then re-added under the same key, so the stored
             // entry is replaced rather than relying on the fetched instance being shared.
@@ -522,6 +523,7 @@ namespace Sudoku
         private void Background_Click(object sender, RoutedEventArgs e)
         {
             Brush b = colourDialogue();
+            if (b == null) return;
 
             CellFormat cF = Collections.CellFormats[savedBT];
             cF.Background = b;
@@ -532,7 +534,8 @@ namespace Sudoku
 
         /// <summary>
         /// Shared by both font buttons; the sender's text decides the step, +2 for "Increase Font"
-        /// and -1 otherwise, with no lower or upper bound on the result.
+        /// and -1 otherwise; a decrease that would go below minFontSize is ignored, and there is no
+        /// upper bound.
         /// </summary>
         private void FontSize_Click(object sender, RoutedEventArgs e)
         {
@@ -542,6 +545,7 @@ namespace Sudoku
             else { adj = -1; } 
             
             CellFormat cF = Collections.CellFormats[savedBT];
+            if (cF.Size + adj < minFontSize) return;
             cF.Size += adj;
             Collections.CellFormats.Remove(savedBT);
             Collections.CellFormats.Add(savedBT, cF);
@@ -558,15 +562,14 @@ namespace Sudoku
         }
 
         /// <summary>
-        /// The dialog's result is ignored, so Cancel still returns a brush built from the dialog's
-        /// current colour.
+        /// Returns null when the dialog is cancelled, and the callers then leave the format as it is.
         /// </summary>
         private Brush colourDialogue()
         {
             System.Windows.Forms.ColorDialog cd = new System.Windows.Forms.ColorDialog();
             cd.AllowFullOpen = true;
             cd.SolidColorOnly = true;
-            cd.ShowDialog();
+            if (cd.ShowDialog() != System.Windows.Forms.DialogResult.OK) return null;
             System.Drawing.Color c = cd.Color;
             System.Windows.Media.SolidColorBrush newBrush = new System.Windows.Media.SolidColorBrush();
             // Converts the Windows Forms colour into a WPF brush channel by channel, e.g.

@@ -128,6 +128,7 @@ namespace Sudoku
             // Supply identifiers for image file to save to.
             string ImageFile = ProblemType.Path;
             int dot = ProblemType.FileName.IndexOf(".txt");
+            if (dot < 0) dot = ProblemType.FileName.Length;
             ImageFile += ProblemType.FileName.Substring(0, dot);
             if (ProblemType.ProblemSolved)
                 ImageFile += " Solution";

@@ -174,13 +174,15 @@ namespace Sudoku
         /// outerSum starts at -sS.Sum and gains the sum of every touching cage. Example: sS has 9
         /// cells with sum 45; cage A has 6 cells inside with sum 30; cage B has 3 cells inside and
         /// 1 outside with sum 20. The inner shape is B's 3 inside cells with 45 - 30 = 15, and the
-        /// outer is B's outside cell with -45 + 30 + 20 = 5.
+        /// outer is B's outside cell with -45 + 30 + 20 = 5. When a cell of sS lies in no cage, the
+        /// outer sum would miss its value, so no outer shape is built.
         /// </summary>
         private bool newCreatedShapesFromS(Shape sS)
         {
             int innerSum, outerSum;
             bool innerShapeAdded = false;
             bool outerShapeAdded = false;
+            bool allCellsInCages = true;
 
             // Check whether we need to create a shape here - need to ensure that this shape is new.
             // To do this we need to check whether a KILLER shape contains only whole shapes.  
@@ -285,6 +287,7 @@ namespace Sudoku
                     // A cell with no killer cage stays in the inner shape, and removing it here is
                     // what ends the loop.
                     remainingCells.Remove(firstTag[0]);
+                    allCellsInCages = false;
                 }
 
 
@@ -296,7 +299,7 @@ namespace Sudoku
             // A shape is built only with 1 to MaxCreatedShape cells. The return value reports
             // these tests, not whether AddANewShape succeeded.
             innerShapeAdded = (cellsToBeRemoved.Count > 0 && cellsToBeRemoved.Count <= MaxShapeSize);
-            outerShapeAdded = (CellsForKiller.Count > 0 && CellsForKiller.Count <= MaxShapeSize);
+            outerShapeAdded = (allCellsInCages && CellsForKiller.Count > 0 && CellsForKiller.Count <= MaxShapeSize);
 
             if (innerShapeAdded)
             {

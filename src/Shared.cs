@@ -198,7 +198,7 @@ namespace Sudoku
             string Id;
             
             string[] sortedTexts = new string[Tags.Count<string>()];
-            sortedTexts = Tags;
+            Tags.CopyTo(sortedTexts, 0);
             Array.Sort(sortedTexts);
 
             //file content

@@ -193,8 +193,8 @@ namespace Sudoku
         {
             // Test for empty box on initialisation
             int validatedInput = Shared.TextToInt(ShapeNo.Text);
-            // TextToInt gives -1 for an empty box, as after the reset below, and that case is
-            // ignored.
+            // TextToInt gives -1 for text that is not a number, and that case is ignored. An empty
+            // box, as after the reset below, gives 0.
             if (validatedInput == -1) return;
             // Valid positions are 0 to Count-1. With 5 matches, 0 through 4 are accepted.
             if (!(validatedInput < shapeNos.Count))
@@ -203,7 +203,11 @@ namespace Sudoku
                 ShapeNo.Text = "";
             }
             else
+            {
                 ShowShape();
+                // Next is enabled only while a later position exists.
+                NextShape.IsEnabled = validatedInput + 1 < shapeNos.Count;
+            }
         }
 
         private void NextShape_Click(object sender, RoutedEventArgs e)
@@ -349,7 +353,8 @@ namespace Sudoku
         {
             NewShapeCalcs.RemoveShape(selectedShape);
             // Lists are rebuilt from the remaining shapes, and the view returns to the first match
-            // of the current filters.
+            // of the current filters, or of All when the deleted shape was their only match.
+            if (shapeNos.Count == 1) { selectedTypeString = "All"; selectedLabelString = "All"; }
             populateSelectionBoxes();
             SelectShape();
             ShowShape();

@@ -54,8 +54,9 @@ namespace Sudoku
         }
 
         /// <summary>
-        /// The order is fixed. Super shapes are built and then cleared, partitions are created and
-        /// checked, and only then are initial characters entered. The standard path passes true to
+        /// The order is fixed. Super shapes and the created shapes made from them are built, the
+        /// super shapes are cleared, partitions are created, created shapes and cages are checked,
+        /// and only then are initial characters entered. The standard path passes true to
         /// EnterInitialChars and the Killer path passes false.
         /// </summary>
         private void autoSetup()
@@ -66,9 +67,11 @@ namespace Sudoku
             if (ProblemType.IsKiller)
             {
                 cSS.BuildSuperShapes();
+                cSS.BuildCreatedShapes();
                 Clear.Shapes(ShapeType.Super);
                 kR.CreatePartitions();
-                nPossElim = kR.CheckAllCellsAgainstPartitions();
+                nPossElim = kR.CheckCreatedShapes();
+                nPossElim += kR.CheckAllCellsAgainstPartitions();
                 // We enter the initial characters after we have calculated the solutions
                 // for the Killer problems.
                 if (Collections.InitialChars.Count > 0)
@@ -185,6 +188,12 @@ namespace Sudoku
                 ApplyInitial.Visibility = Visibility.Hidden;
                 InitialCharElims.Visibility = Visibility.Hidden;
                 InitialCharSolns.Visibility = Visibility.Hidden;
+                // A standard problem with no initial characters has nothing to set up.
+                if (!ProblemType.IsKiller)
+                {
+                    ContStepwise.IsEnabled = true;
+                    AutoSoln.IsEnabled = true;
+                }
             }
             displaySoln();
         }
