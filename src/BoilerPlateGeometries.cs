@@ -73,7 +73,8 @@ namespace Sudoku
                     }
                 }
                 Shape shape = NewShapeCalcs.AddANewShape(ShapeType.Sudoku, "Box", 45, cellTags);
-                CA.displaySoln.DrawShapePerimeter(shape, StyleOfLine.Solid);
+                // AddANewShape gives null when the box already exists, as on a second press.
+                if (shape != null) CA.displaySoln.DrawShapePerimeter(shape, StyleOfLine.Solid);
             }
         }
 

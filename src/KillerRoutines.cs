@@ -238,7 +238,7 @@ private int checkCellsOfCreatedShape(Shape s)
                 {
                     numChanges += TestAllPossibilitiesForShape(shape);
                 }
-                 else if (shape.Type == ShapeType.Created && shape.NoRepeatSolns == true)
+                 else if (shape.Type == ShapeType.Created && shape.NoRepeatSolns == false)
                  {
                      numChanges += checkCellsOfCreatedShape(shape);
                  }
