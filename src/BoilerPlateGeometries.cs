@@ -110,7 +110,6 @@ namespace Sudoku
                 string label = testType[iTest];
 
                 // Do rows, cols and boxes separately
-                bool cont;
 
                 // gap gives the relative direction to the tested cell.
                 // if row, test cell will be in col + 1, if col test cell will be in row + 1
@@ -119,7 +118,7 @@ namespace Sudoku
                 int yOffset = gap[iTest, 1];
                 while (true)
                 {
-                    cont = false;
+                    bool cont = false;
                     // For boxes the offsets are swapped at the top of every pass. The first pass
                     // steps 3 columns across, the next 3 rows down, and so on alternately.
                     if (testType[iTest] == "Box") {int t = xOffset; xOffset = yOffset; yOffset = t; }
