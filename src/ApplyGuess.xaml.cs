@@ -64,9 +64,8 @@ namespace Sudoku
 
         private void populateOptions()
         {
-            bool clearPermitted = false;
             // Undo is offered only in SelectCell and only when at least one guess is on the stack.
-            clearPermitted = Collections.GuessOrder.Count > 0;
+            bool clearPermitted = Collections.GuessOrder.Count > 0;
             CancelButton.IsEnabled = true;
             switch (eGS)
             {
@@ -233,10 +232,8 @@ namespace Sudoku
             Calculate calc = new Calculate();
             calc.ReinstateSolution();
             calc.StartSolving();
-            TextBox tb = new TextBox();
-            tb = (TextBox)Collections.TextBoxes[guess.Tag];
+            TextBox tb = (TextBox)Collections.TextBoxes[guess.Tag];
             Collections.SelectedBoxes.Add(tb);
-            string cell = tb.Tag.ToString();
             CA.displaySoln.Display();
             eGS = enterGuessState.EnterValue;
             populateOptions();

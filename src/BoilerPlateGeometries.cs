@@ -35,7 +35,7 @@ namespace Sudoku
                     cellTags[iC] = "R" + iS + "C" + iC;
                 }
                 // 45 equals 1+2+...+9, the total of a full set of the nine characters.
-                Shape shape = NewShapeCalcs.AddANewShape(ShapeType.Sudoku, "Row", 45, cellTags);
+                NewShapeCalcs.AddANewShape(ShapeType.Sudoku, "Row", 45, cellTags);
             }
         }
 
@@ -49,7 +49,7 @@ namespace Sudoku
                 {
                     cellTags[iS] = "R" + iS + "C" + iC;
                 }
-                Shape shape = NewShapeCalcs.AddANewShape(ShapeType.Sudoku, "Col", 45, cellTags);
+                NewShapeCalcs.AddANewShape(ShapeType.Sudoku, "Col", 45, cellTags);
             }
         }
 
@@ -124,23 +124,20 @@ namespace Sudoku
                     if (testType[iTest] == "Box") {int t = xOffset; xOffset = yOffset; yOffset = t; }
 
                     shapes.Clear();
-                    foreach (var value in Collections.Shapes.Values) 
+                    foreach (Shape shape in Collections.Shapes.Values) 
                     {
-                        var shape = (Shape)value; 
                         if ((shape.Type == ShapeType.Super) && (shape.Label == label)) 
                             shapes.Add(shape);
                     }
-                    foreach (var parent in shapes)
+                    foreach (var shape in shapes)
                     {
-                        var shape = parent;
                         // Indexed by Shape.Num; numbers are never reused, so it needs MaxShapeNo + 1 slots.
                         var found = new bool[Shape.MaxShapeNo + 1];
                         Shared.FindOverlap(shape, found);   // found is true for any shape that overlaps this one
 
                         // check first cell. If there is a cell in the neighbouring location (row or column +3), then we should
                         // try to combine those shapes
-                        int ndx = 0;
-                        string tag = shape.CellTags[ndx].ToString();  // first cell
+                        string tag = shape.CellTags[0];  // first cell
 
                         int r, c;
                         Shared.UnpackCellTag(tag, out r, out c);
@@ -158,10 +155,8 @@ namespace Sudoku
                         if (Collections.Cells.ContainsKey(testCellTag))
 
                             // Yes, find the shape
-                            foreach (var candidate in shapes)
+                            foreach (var tryShape in shapes)
                             {
-                                var tryShape = candidate;
-
                                 // making sure the it does not overlap allows us to
                                 // consider smaller shapes
                                 if (!found[tryShape.Num]) 

@@ -118,12 +118,10 @@ namespace Sudoku
 
         private void resetAlgCount()
         {
-            int[] temp;
             // Index 0 holds the number of initial characters; indexes 1 to 5 count runs of each
             // algorithm by its algNo.
-            temp =  // 0 index - total not per se algorithm
+            ProblemType.AlgCount =  // 0 index - total not per se algorithm
                     new int[] { 0, 0, 0, 0, 0, 0 };
-            ProblemType.AlgCount = temp;
         }
 
         public void NoPossibilitiesFollowingGuess()
@@ -423,9 +421,8 @@ namespace Sudoku
             if (!c.Solved)
             {
                 c.ForceSolve(n);   // even if in list twice, cannot set same c to two solutions
-                string cTag = c.Tag.ToString();
                 SolutionPair soln = new SolutionPair();
-                soln.Tag = cTag;
+                soln.Tag = c.Tag;
                 soln.N = n;
                 Collections.SolutionOrder.Push(soln);
                 numEliminations += eliminateFromEnclosingShapes(c, n);
@@ -666,20 +663,17 @@ namespace Sudoku
             }
             foreach (string tag in s1.CellTags)
             {
-                string cTag = tag;
-                if (!overlappingCells.Contains(cTag))   // only for those not in overlap
-                    onlyInS1.Add(cTag);
+                if (!overlappingCells.Contains(tag))   // only for those not in overlap
+                    onlyInS1.Add(tag);
             }
             foreach (string tag in s2.CellTags)
             {
-                string cTag = tag;
-                if (!overlappingCells.Contains(cTag))   // only for those not in overlap
-                    onlyInS2.Add(cTag);
+                if (!overlappingCells.Contains(tag))   // only for those not in overlap
+                    onlyInS2.Add(tag);
             }
             foreach (string tag in onlyInS1)
             {
-                string cTag = tag;
-                Cell c = (Cell)Collections.Cells[cTag];
+                Cell c = (Cell)Collections.Cells[tag];
                 for (int i = 0; i < numChars; i++)
                 {
                     if (c[i])
@@ -700,8 +694,7 @@ namespace Sudoku
             {
                 foreach (string tag in onlyInS2)
                 {
-                    string cTag = tag;
-                    Cell c = (Cell)Collections.Cells[cTag];
+                    Cell c = (Cell)Collections.Cells[tag];
                     for (int i = 0; i < numChars; i++)
                     {
                         // A character forced into the overlap by s1 cannot appear in the cells of
@@ -786,7 +779,6 @@ namespace Sudoku
                     numCellsInShape++;
             }
 
-            string[] tagsInS = new string[s.Size];
             bool[] possChar = new bool[numChars];
             List<string> cellTagsWithPossChars = new List<string>();
             List<int> possCharsToDisplay = new List<int>();

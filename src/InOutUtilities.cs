@@ -137,7 +137,7 @@ namespace Sudoku
             {
                 if ((linesFile = saveFileDialog1.OpenFile()) != null)
                 {
-                    saveFilenameAndPath(saveFileDialog1.FileName.ToString());
+                    saveFilenameAndPath(saveFileDialog1.FileName);
                     sW = new StreamWriter(linesFile);
                 }
             }
@@ -224,7 +224,7 @@ namespace Sudoku
                 {
                     if ((linesFile = openDialog.OpenFile()) != null)
                     {
-                        saveFilenameAndPath(openDialog.FileName.ToString());
+                        saveFilenameAndPath(openDialog.FileName);
                         allFileNamesAndPaths = openDialog.FileNames;
                     }
                 }
@@ -254,8 +254,8 @@ namespace Sudoku
                 if ((linesFile = openDialog.OpenFile()) != null)
                 {
                     linesFile.Close();
-                    saveFilenameAndPath(openDialog.FileName.ToString());
-                    success = ReadFileFromDisk(openDialog.FileName.ToString());
+                    saveFilenameAndPath(openDialog.FileName);
+                    success = ReadFileFromDisk(openDialog.FileName);
                 }
             }
             return success;
@@ -534,9 +534,7 @@ namespace Sudoku
                     sW.WriteLine(s.Label);
                     sW.WriteLine(s.Sum.ToString());
                     sW.WriteLine(s.Size.ToString());
-                    String[] cellTagsArray = new String[s.Size];
-                    cellTagsArray = s.CellTags;
-                    foreach (String t in cellTagsArray)
+                    foreach (String t in s.CellTags)
                     {
                         sW.WriteLine(t);
                     }
@@ -651,9 +649,7 @@ namespace Sudoku
                 for (i = 0; i < numOfElements; i++)
                     s += paramlist[i] + ", ";
             }
-            DisplaySoln ds;
-            ds = CA.displaySoln;
-            ds.Display();
+            CA.displaySoln.Display();
 
             System.Windows.MessageBox.Show(s + "Press OK to continue");
         }

@@ -57,12 +57,10 @@ private int checkCellsAgainstPartitions(Shape s)
     }
 
     int numChanges = 0;
-    int numParts = s.NPartition;
     int numActiveParts = s.NActivePartititon;
     int size = s.Size;
 
-    int[,] p = new int[numParts, size];
-    p = s.Partitions;  // saves copying 'this' again and again
+    int[,] p = s.Partitions;  // saves copying 'this' again and again
 
     // create a string of possible numbers
     bool[] possibleNums = new bool[numChars];
@@ -393,7 +391,6 @@ if (validPartitions.Count() == 0)
         // indeces holds the position last tried in this cell's list. Starting one past it resumes
         // the search, and -1 starts at 0.
         index = indeces[nC]+1;
-        currPoss = new List<int>();
         currPoss = (List<int>)allPossibilities[nC];
         for (; index < currPoss.Count(); index++)
         {

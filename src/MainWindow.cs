@@ -38,7 +38,7 @@ namespace Sudoku
                 Sudoku.Properties.Settings.Default.HelpFilePath = ProblemType.HelpFileAndPath;
                 Sudoku.Properties.Settings.Default.ProblemsFolderPath = ProblemType.Path;
                 // HelpFileLoc is stored as its ToString() text.
-                Sudoku.Properties.Settings.Default.HelpFileLoc = ((object)ProblemType.HelpFileLoc).ToString();
+                Sudoku.Properties.Settings.Default.HelpFileLoc = ProblemType.HelpFileLoc.ToString();
                 Sudoku.Properties.Settings.Default.Save();
             }
             catch

@@ -76,7 +76,7 @@ namespace Sudoku
             // Preload with existing labels
             foreach (Shape s in Collections.Shapes.Values)
             {
-                label = s.Label.ToString();
+                label = s.Label;
                 if (!ShLabel.Items.Contains(label))
                 {
                     ShLabel.Items.Add(label);
@@ -179,7 +179,7 @@ namespace Sudoku
             // null.
             while (Collections.SelectedBoxes.Count > 0)
             {
-                TB = (TextBox) Collections.SelectedBoxes[0];
+                TB = Collections.SelectedBoxes[0];
 
                 Collections.SelectedBoxes.RemoveAt(0);
                 TB.Background = Brushes.Beige;

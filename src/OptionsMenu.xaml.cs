@@ -78,20 +78,20 @@ namespace Sudoku
 
         private void InitialValues_Click(object sender, RoutedEventArgs e)
         {
-            InitialValuesForm ValsWindow = new InitialValuesForm();
+            new InitialValuesForm();
             this.Close();
         }
 
         private void SaveSolution_Click(object sender, RoutedEventArgs e)
         {
             InOutUtilities save = new InOutUtilities();
-            bool successFlag = save.SaveAll();
+            save.SaveAll();
         }
 
         private void SaveSolutionAs_Click(object sender, RoutedEventArgs e)
         {
             InOutUtilities saveAs = new InOutUtilities();
-            bool successFlag = saveAs.SaveAllAs();
+            saveAs.SaveAllAs();
         }
 
         private void Inequalities_Click(object sender, RoutedEventArgs e)
@@ -124,7 +124,6 @@ namespace Sudoku
 
         private void SaveImage_Click(object sender, RoutedEventArgs e)
         {
-            bool successFlag;
             // Supply identifiers for image file to save to.
             string ImageFile = ProblemType.Path;
             int dot = ProblemType.FileName.IndexOf(".txt");
@@ -135,7 +134,7 @@ namespace Sudoku
             else
                 ImageFile += " Problem";
             ImageFile += ".png";
-            successFlag = DisplaySoln.SaveImageOfControl(CA.displaySoln.SolutionSpace, ImageFile);
+            DisplaySoln.SaveImageOfControl(CA.displaySoln.SolutionSpace, ImageFile);
         }
 
         private void ShowDetail_Click(object sender, RoutedEventArgs e)

@@ -134,7 +134,6 @@ namespace Sudoku
   /// </summary>
   public void Partition()
   {
-   int nChars = Characters.NumChars;
    PartitionRoutines partition = new PartitionRoutines();
    nPartition = partition.FindPartitions(size, sum);
    if (nPartition != 0)

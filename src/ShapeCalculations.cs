@@ -78,7 +78,7 @@ namespace Sudoku
                     // Indexed by shape number, so it needs MaxShapeNo + 1 slots. FindOverlap also
                     // marks the shape's own number, so a shape is never joined with itself.
                     bool[] ShapesThatOverlap = new bool[Shape.MaxShapeNo + 1];
-                    bool Overlap = Shared.FindOverlap(Illustration, ShapesThatOverlap);
+                    Shared.FindOverlap(Illustration, ShapesThatOverlap);
                     
                     foreach (Shape Candidate in Shapes)
                     {
@@ -115,26 +115,19 @@ namespace Sudoku
             // Collected first so that adding shapes does not change Collections.Shapes while it is
             // being enumerated.
             List<Shape> NonSuperShapes = new List<Shape>();
-            Shape SudokuShape;
-            string Label;
 
-            foreach (object O in Collections.Shapes.Values)
+            foreach (Shape SudokuShape in Collections.Shapes.Values)
             {
-                SudokuShape = (Shape) O;
-
                 if (SudokuShape.Type != ShapeType.Sudoku) continue;
 
                 NonSuperShapes.Add(SudokuShape);
             }
 
-            foreach (Shape O in NonSuperShapes)
+            foreach (Shape SudokuShape in NonSuperShapes)
             {
-                SudokuShape = O;
                 NewSuperShapesAdded = true;
 
-                Label = SudokuShape.Label.ToString();
-                
-                Shape NewS = NewShapeCalcs.AddANewShape(ShapeType.Super, Label, SudokuShape.Sum, SudokuShape.CellTags);
+                NewShapeCalcs.AddANewShape(ShapeType.Super, SudokuShape.Label, SudokuShape.Sum, SudokuShape.CellTags);
             }
 
             return NewSuperShapesAdded;
@@ -216,7 +209,7 @@ namespace Sudoku
                 IList firstTag = remainingCells.GetKeyList();
 
                 Cell firstCell = (Cell)Collections.Cells[firstTag[0]];
-                Shape killerShape = new Shape(); killerShape = null;
+                Shape killerShape = null;
 
                 // Identify killer shape that may be a subset
                 foreach (int index in firstCell.ShapeNums)
@@ -240,12 +233,10 @@ namespace Sudoku
                     // and the loop always moves on.
                     foreach (string tag in killerShape.CellTags)
                     {
-                        string cell = tag;      // Need because tag is fixed
-                        
                         // Remove from freeCells list
-                        if (sS.CellTags.Contains(cell))
+                        if (sS.CellTags.Contains(tag))
                         {
-                            remainingCells.Remove(cell);
+                            remainingCells.Remove(tag);
                         }
                         else
                         {
@@ -258,8 +249,7 @@ namespace Sudoku
                     {
                         foreach (string tag in killerShape.CellTags)
                         {
-                            string cell = tag;
-                            cellsToBeRemoved.Remove(cell);
+                            cellsToBeRemoved.Remove(tag);
                         }
 
                         innerSum -= killerShape.Sum;
@@ -269,12 +259,10 @@ namespace Sudoku
                     {
                         foreach (string tag in killerShape.CellTags)
                         {
-                            string cell = tag;      // Need because tag is fixed
-                            
                             // Remove from freeCells list
-                            if (!sS.CellTags.Contains(cell))
+                            if (!sS.CellTags.Contains(tag))
                             {
-                                CellsForKiller.Add(cell, (Cell)Collections.Cells[cell]);
+                                CellsForKiller.Add(tag, (Cell)Collections.Cells[tag]);
                             }
                         }
 
@@ -311,7 +299,7 @@ namespace Sudoku
                     CellTags[iCellTags++] = Tag;
                 }
 
-                Shape shape = NewShapeCalcs.AddANewShape(ShapeType.Created, "Inner", innerSum, CellTags);
+                NewShapeCalcs.AddANewShape(ShapeType.Created, "Inner", innerSum, CellTags);
             }
             if (outerShapeAdded)
             {
@@ -323,11 +311,10 @@ namespace Sudoku
                     CellTags[iCellTags++] = Tag;
                 }
 
-                Shape shape = NewShapeCalcs.AddANewShape(ShapeType.Created, "Outer", outerSum, CellTags);
+                NewShapeCalcs.AddANewShape(ShapeType.Created, "Outer", outerSum, CellTags);
             }
 
-            bool ShapeAdded = innerShapeAdded | outerShapeAdded;
-            return ShapeAdded;
+            return innerShapeAdded | outerShapeAdded;
         }
 
         /// <summary>
@@ -359,8 +346,6 @@ namespace Sudoku
             List<Shape> Processed = new List<Shape>();
             string[] unionSet = new string[0];
             string[] cellTags;
-            bool ans = false;
-
 
             foreach (string cellTag in s.CellTags)
             {
@@ -387,7 +372,7 @@ namespace Sudoku
                 }
             }
 
-            return ans;
+            return false;
         }
         private bool intersectionIsEmpty(string[] set1, string[] set2)
         {

@@ -68,7 +68,7 @@ namespace Sudoku
             ShapeTypeSelector.Items.Add("All");
             foreach (Shape s in Collections.Shapes.Values)
             {
-                if (selectedLabelString == "All" || s.Label.ToString() == selectedLabelString)
+                if (selectedLabelString == "All" || s.Label == selectedLabelString)
                 {
                     string shapeType = s.Type.ToString();
                     if (!ShapeTypeSelector.Items.Contains(shapeType))
@@ -88,7 +88,7 @@ namespace Sudoku
             {
                 if (selectedTypeString == "All" || s.Type.ToString() == selectedTypeString)
                 {
-                    string shapeLabel = s.Label.ToString();
+                    string shapeLabel = s.Label;
                     if (!ShapeLabelSelector.Items.Contains(shapeLabel))
                     {
                         ShapeLabelSelector.Items.Add(shapeLabel);
@@ -153,8 +153,6 @@ namespace Sudoku
             {
                 ShapeType type = s.Type;
                 string label = s.Label;
-
-                ShapeType compareType = (ShapeType)System.Enum.Parse(typeof(ShapeType), type.ToString());
 
                 if (selectedTypeString == "All" && selectedLabelString == "All")
                 {
@@ -329,7 +327,6 @@ namespace Sudoku
             // NPartition shown on the button). Each line holds Size characters separated by ", ".
             int nPartition = s.NActivePartititon;
             int nSize = s.Size;
-            int[,] partitions = new int[nPartition, nSize];
 
             for (int i = 0; i < nPartition; i++)
             {

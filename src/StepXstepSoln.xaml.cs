@@ -238,9 +238,8 @@ namespace Sudoku
             string[] cells = new string[Collections.AwaitingSolutions.Count()];
 
             int ndx = 0;
-            foreach (var solution in Collections.AwaitingSolutions)
+            foreach (var sp in Collections.AwaitingSolutions)
             {
-                var sp = solution;
                 cells[ndx++] = sp.Tag;
             }
             dS.Display(cells);
