@@ -382,14 +382,14 @@ namespace Sudoku
             totalSolutionsFound += newSolutionsFound;
             ProblemType.AlgCount[algNo]++;
 
-            string alNo;
+            string algName;
             // Method.ToString gives "Int32 SingleCharInShape()"; taking the text after the first
             // space and before "()" leaves "SingleCharInShape" as the diagnostic label.
-            alNo = algorithm.Method.ToString();
-            alNo = alNo.Substring(alNo.IndexOf(" ") + 1);
-            if (alNo.Contains( "()" ))
-                alNo = alNo.Substring(0, alNo.IndexOf("()"));
-            tR.DiagnosticPrint(alNo, numEliminations, newSolutionsFound);
+            algName = algorithm.Method.ToString();
+            algName = algName.Substring(algName.IndexOf(" ") + 1);
+            if (algName.Contains( "()" ))
+                algName = algName.Substring(0, algName.IndexOf("()"));
+            tR.DiagnosticPrint(algName, numEliminations, newSolutionsFound);
             return numEliminations;
         }
 
@@ -934,10 +934,10 @@ namespace Sudoku
 
         private void createSinglePair(int lowerRow, int lowerColumn, int higherRow, int higherColumn)
         {
-            string tagHigh = Shared.CreateCellTag(lowerRow, lowerColumn);
-            Cell c = (Cell)Collections.Cells[tagHigh];
-            string tagLow = Shared.CreateCellTag(higherRow, higherColumn);
-            Cell d = (Cell)Collections.Cells[tagLow];
+            string tagLow = Shared.CreateCellTag(lowerRow, lowerColumn);
+            Cell c = (Cell)Collections.Cells[tagLow];
+            string tagHigh = Shared.CreateCellTag(higherRow, higherColumn);
+            Cell d = (Cell)Collections.Cells[tagHigh];
             CellPair pair = new CellPair();
             pair.CSmaller = c;
             pair.CLarger = d;

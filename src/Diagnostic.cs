@@ -1,4 +1,4 @@
-#region using-environment-collections
+#region using
 
 using System.Collections.Generic;
 

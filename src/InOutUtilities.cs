@@ -282,9 +282,9 @@ namespace Sudoku
             string path;
             int parsePoint;
 
-            FolderBrowserDialog saveFileDialog1 = new FolderBrowserDialog();
-            saveFileDialog1.Description = "Identify folder for Problem List";
-            saveFileDialog1.RootFolder = System.Environment.SpecialFolder.Personal;
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+            folderDialog.Description = "Identify folder for Problem List";
+            folderDialog.RootFolder = System.Environment.SpecialFolder.Personal;
 
             // Path ends in a backslash, so the first cut only drops that backslash. The next two
             // cuts remove two folder levels: "C:\P\S\9X9\" becomes "C:\P". A path with too few
@@ -301,13 +301,13 @@ namespace Sudoku
             parsePoint = path.LastIndexOf("\\");
             path = path.Substring(0, parsePoint);
 
-            saveFileDialog1.SelectedPath =  path;
+            folderDialog.SelectedPath =  path;
 
-            if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (folderDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                path = saveFileDialog1.SelectedPath;
-                StreamWriter sR = System.IO.File.AppendText(path + "\\ProblemList.txt");
-                return sR;
+                path = folderDialog.SelectedPath;
+                StreamWriter sW = System.IO.File.AppendText(path + "\\ProblemList.txt");
+                return sW;
             }
             else return null;
         }

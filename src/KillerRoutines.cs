@@ -57,7 +57,7 @@ private int checkCellsAgainstPartitions(Shape s)
     }
 
     int numChanges = 0;
-    int numActiveParts = s.NActivePartititon;
+    int numActiveParts = s.NActivePartition;
     int size = s.Size;
 
     int[,] p = s.Partitions;  // saves copying 'this' again and again
@@ -68,7 +68,7 @@ private int checkCellsAgainstPartitions(Shape s)
     {
         possibleNums[n] = false;
     }
-    // Only the first NActivePartititon rows count. The union covers the whole shape, not each cell
+    // Only the first NActivePartition rows count. The union covers the whole shape, not each cell
     // position.
     for (int pn = 0; pn < numActiveParts; pn++)
     {
@@ -79,9 +79,9 @@ private int checkCellsAgainstPartitions(Shape s)
     }
 
     // check each cell in Shape
-    foreach (string p_symb in s.CellTags)
+    foreach (string tag in s.CellTags)
     {
-        Cell currCell = (Cell)Collections.Cells[p_symb];
+        Cell currCell = (Cell)Collections.Cells[tag];
         for (int n = 0; n < numChars; n++)
         {
             // A candidate survives if any active partition uses that value anywhere in the shape.
@@ -294,7 +294,7 @@ public int TestAllPossibilitiesForShape(Shape s)
     // final value fed into validPartitions must be correct
 int currCellIndex = 0;
 bool found_a_partition;
-int num_chars;
+int sumDifference;
 do
 {
     // currCellIndex keeps its value between calls, so each call continues from the previous match
@@ -304,8 +304,8 @@ do
     {
         // parts holds character indices, so the check is on their mapped values. Zero means the
         // exact cage sum.
-        num_chars = sumOfPossibilities() - s.Sum;
-        if (num_chars == 0) // all have passed = correct match
+        sumDifference = sumOfPossibilities() - s.Sum;
+        if (sumDifference == 0) // all have passed = correct match
         {
             int[] partition = new int[s.Size];
             // parts is overwritten by the next search step, so each match must be stored as a

@@ -176,19 +176,19 @@ namespace Sudoku
 
   #region Help File
 
-  private static string HelpFile;
+  private static string fileName;
 
   public static string FileName
   {
-   get { return HelpFile; }
-   set { HelpFile = value; }
+   get { return fileName; }
+   set { fileName = value; }
   }
 
-  private static string HelpPath;
+  private static string path;
   public static string Path
   {
-   get { return HelpPath; }
-   set { HelpPath = value; }
+   get { return path; }
+   set { path = value; }
   }
 
   private static HelpFileLocation HelpLoc;

@@ -156,7 +156,7 @@ namespace Sudoku
    set { partitions = value; }
   }
 
-  public int NActivePartititon
+  public int NActivePartition
   {
    get { return nActivePartition; }
    set { nActivePartition = value; }

@@ -69,16 +69,16 @@ namespace Sudoku
                 Collections.Shapes.Values.CopyTo(Shapes, 0);
                 MoreShapesAdded = false;
 
-                foreach (Shape Illustration in Shapes)
+                foreach (Shape Current in Shapes)
                 {
-                    if (Illustration.Type != ShapeType.Super) continue;
-                    if (Illustration.Size == ProblemType.MaxSuperShapeCells)
+                    if (Current.Type != ShapeType.Super) continue;
+                    if (Current.Size == ProblemType.MaxSuperShapeCells)
                         continue;  // This shape is already at maximum size
 
                     // Indexed by shape number, so it needs MaxShapeNo + 1 slots. FindOverlap also
                     // marks the shape's own number, so a shape is never joined with itself.
                     bool[] ShapesThatOverlap = new bool[Shape.MaxShapeNo + 1];
-                    Shared.FindOverlap(Illustration, ShapesThatOverlap);
+                    Shared.FindOverlap(Current, ShapesThatOverlap);
                     
                     foreach (Shape Candidate in Shapes)
                     {
@@ -87,11 +87,11 @@ namespace Sudoku
                         if (Candidate.Type != ShapeType.Super) continue;    // compare supers only
                         if (ShapesThatOverlap[Candidate.Num]) continue;    // do not overlap
 
-                        if (Illustration.Size + Candidate.Size > ProblemType.MaxSuperShapeCells)
+                        if (Current.Size + Candidate.Size > ProblemType.MaxSuperShapeCells)
                             continue;    // combining goes over the size limit
 
                         // Combine shapes
-                        Union = CreateUnion(Illustration, Candidate);
+                        Union = CreateUnion(Current, Candidate);
 
                         // A null union counts as nothing added, which is what lets the do-while
                         // end.

@@ -96,7 +96,7 @@ namespace Sudoku
         /// </summary>
         public static bool FindOverlap(Shape s, bool[] overlap)
         {
-            bool x = false;
+            bool otherShapeFound = false;
 
             for (int i = 0; i <= overlap.Length - 1; i++) overlap[i] = false;
 
@@ -109,11 +109,11 @@ namespace Sudoku
                     if (ShapeNum == -1) continue; // no shape
                     
                     overlap[ShapeNum] = true;
-                    if (ShapeNum != s.Num) x = true;
+                    if (ShapeNum != s.Num) otherShapeFound = true;
                 }
             }
 
-            return x;
+            return otherShapeFound;
         }
         /// <summary>
         /// The result takes the sign of m, unlike %: Mod(7, 3) = 1, Mod(-7, 3) = 2, Mod(-6, 3) = 0,
@@ -165,7 +165,7 @@ namespace Sudoku
         /// Sum of an arithmetic series: first 1, 9 terms and step 1 give last 9 and (1 + 9) * 9 / 2
         /// = 45.
         /// </summary>
-        public static int SaveSumAP(int first, int number, int increment)
+        public static int SumAP(int first, int number, int increment)
         {
             int last = first + (number - 1) * increment;
 

@@ -323,9 +323,9 @@ namespace Sudoku
             Shape s = selectedShape;
             PartitionList.Visibility = Visibility.Visible;
             PartitionList.Items.Clear();
-            // One line per active partition (NActivePartititon, which may differ from the
+            // One line per active partition (NActivePartition, which may differ from the
             // NPartition shown on the button). Each line holds Size characters separated by ", ".
-            int nPartition = s.NActivePartititon;
+            int nPartition = s.NActivePartition;
             int nSize = s.Size;
 
             for (int i = 0; i < nPartition; i++)

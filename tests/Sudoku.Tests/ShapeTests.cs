@@ -45,7 +45,7 @@ namespace Sudoku.Tests
             cage.Add(ShapeType.Killer, "Cage", 10, new[] { "R0C0", "R0C1" });
             cage.Partition();
             Assert.Equal(4, cage.NPartition);
-            Assert.Equal(4, cage.NActivePartititon);
+            Assert.Equal(4, cage.NActivePartition);
             Assert.Equal(new int[,] { { 0, 8 }, { 1, 7 }, { 2, 6 }, { 3, 5 } }, cage.Partitions);
 
             Shape impossible = new Shape();
