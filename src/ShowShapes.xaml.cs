@@ -174,7 +174,7 @@ namespace Sudoku
             }
             // If the box already holds 0, TextChanged does not fire, so ShowShape is also called
             // directly.
-            ShapeNo.Text = 0.ToString();
+            ShapeNo.Text = "0";
             ShowShape();
 
             textBlock1.IsEnabled = shapeNos.Count > 1;
